@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GameCenterInit : MonoBehaviour 
+{	
+	public static bool m_isLoaded;
+}

@@ -1,0 +1,53 @@
+using UnityEngine;
+
+public enum State
+{
+    DOWN,
+    UP,
+    MOVINGDOWN,
+    MOVINGUP
+};
+
+public enum CameraState
+{
+	MAINVIEW,
+	TUTORIALVIEW,
+	CREDITSVIEW,
+	OPTIONSVIEW,
+	MOVING,
+	IDLING,
+	QUITIDLING,
+	SURVIVORVIEW,
+	FADING
+};
+
+public enum RewardType
+{
+	NONE,
+	ENERGY,
+	DOUBLEPOINTS,
+	HEALTH,
+	LONGERSTAFF,
+	SLOWMOTION,
+	INVINCIBLE,
+	KILLEVERYONE
+}
+
+public enum ScreenZone
+{
+	TOPRIGHT,
+	TOP,
+	TOPLEFT,
+	MIDDLELEFT,
+	MIDDLERIGHT,
+	BOTTOMLEFT,
+	BOTTOM,
+	BOTTOMRIGHT,
+	NULL
+}
+
+public enum SurviveDifficulty
+{
+	NORMAL,
+	HARD,
+}
