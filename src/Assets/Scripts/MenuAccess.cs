@@ -1,13 +1,5 @@
 using UnityEngine;
 
-enum State
-{
-	DOWN,
-	UP,
-	MOVINGUP,
-	MOVINGDOWN,
-}
-
 public class MenuAccess : MonoBehaviour 
 {
 	public Transform		m_downPosition;
