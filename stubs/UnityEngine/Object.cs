@@ -178,6 +178,13 @@ namespace UnityEngine
 
 		private static void CopyFields(Component from, Component to, Dictionary<Object, Object> copies)
 		{
+			if (from is Transform)
+			{
+				((Transform)to).m_localPosition = ((Transform)from).m_localPosition;
+				((Transform)to).m_localRotation = ((Transform)from).m_localRotation;
+				((Transform)to).m_localScale = ((Transform)from).m_localScale;
+				return;
+			}
 			bool script = from is MonoBehaviour;
 			for (Type type = from.GetType(); type != typeof(Component) && type != typeof(MonoBehaviour) && type != typeof(Behaviour); type = type.BaseType)
 			{

@@ -22,6 +22,10 @@ namespace UnityEngine
 
 		internal static void Clear()
 		{
+			foreach (GameObject go in s_objects.ToArray())
+			{
+				DestroyNow(go);
+			}
 			s_objects.Clear();
 			s_toDestroy.Clear();
 			s_coroutines.Clear();
