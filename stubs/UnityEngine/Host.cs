@@ -14,6 +14,7 @@ namespace UnityEngine
 		public static string PrefsFile;
 		public static bool HasQuit;
 		public static List<string> Errors = new List<string>();
+		public static Dictionary<Type, int> ExecutionOrder = new Dictionary<Type, int>();
 
 		public static void Reset(int seed = 1)
 		{
@@ -109,7 +110,9 @@ namespace UnityEngine
 		private static string Describe(Component c)
 		{
 			GUITexture texture = c as GUITexture;
-			if (texture != null && texture.color.a > 0.0f)
+			float left = texture != null ? c.transform.position.x * Screen.width + texture.pixelInset.x : 0.0f;
+			float bottom = texture != null ? c.transform.position.y * Screen.height + texture.pixelInset.y : 0.0f;
+			if (texture != null && texture.color.a > 0.0f && left < Screen.width && left + texture.pixelInset.width > 0.0f && bottom < Screen.height && bottom + texture.pixelInset.height > 0.0f)
 			{
 				return "texture " + (texture.texture ? texture.texture.name : c.name) + " alpha " + texture.color.a.ToString("0.00");
 			}

@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -290,7 +291,8 @@ namespace UnityEngine
 					}
 				}
 			}
-			return scripts;
+			int order;
+			return scripts.OrderBy(b => Host.ExecutionOrder.TryGetValue(b.GetType(), out order) ? order : 0).ToList();
 		}
 
 		private static bool Runs(MonoBehaviour b)
