@@ -23,11 +23,11 @@ namespace UnityEngine
 
 		internal static void Clear()
 		{
-			foreach (GameObject go in s_objects.ToArray())
+			// Objects made by OnDisable while clearing (a billing manager) go too
+			while (s_objects.Count > 0)
 			{
-				DestroyNow(go);
+				DestroyNow(s_objects[0]);
 			}
-			s_objects.Clear();
 			s_toDestroy.Clear();
 			s_coroutines.Clear();
 			s_touching.Clear();
