@@ -532,6 +532,7 @@ public class LaterJobs : Play
 		ToMenu();
 		Assert.True(Playing("menuMusic"));
 		ToFight();
+		Host.Frame();
 		Assert.True(Playing("inGameMusic"));
 		Assert.False(Playing("menuMusic"));
 		Wait(8.0f);

@@ -91,7 +91,7 @@ namespace UnityEngine
 			List<string> lines = new List<string>(GUI.s_drawn);
 			foreach (GameObject go in Scene.s_objects)
 			{
-				if (!go.m_active)
+				if (!go.m_active || !Scene.s_rendered)
 				{
 					continue;
 				}

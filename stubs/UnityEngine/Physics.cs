@@ -38,6 +38,10 @@ namespace UnityEngine
 			Vector3 d = other.Center() - Center();
 			Vector3 ha = HalfSize();
 			Vector3 hb = other.HalfSize();
+			if (d.magnitude > ha.magnitude + hb.magnitude)
+			{
+				return false;
+			}
 			Quaternion ra = transform.rotation;
 			Quaternion rb = other.transform.rotation;
 			Vector3[] a = { ra * Vector3.right, ra * Vector3.up, ra * Vector3.forward };

@@ -13,6 +13,7 @@ namespace UnityEngine
 	{
 		internal static List<GameObject> s_objects = new List<GameObject>();
 		internal static bool s_loading;
+		internal static bool s_rendered;
 		internal static int s_levelToLoad = -1;
 
 		private static Dictionary<Object, float> s_toDestroy = new Dictionary<Object, float>();
@@ -252,6 +253,8 @@ namespace UnityEngine
 			}
 			s_toDestroy.Clear();
 			s_touching.Clear();
+			GUI.BeginFrame();
+			s_rendered = false;
 			Application.s_loadedLevel = level;
 			Host.Print("level " + level);
 			List<GameObject> before = new List<GameObject>(s_objects);
@@ -344,6 +347,7 @@ namespace UnityEngine
 			Message("LateUpdate");
 			GUI.BeginFrame();
 			Message("OnGUI");
+			s_rendered = true;
 			foreach (KeyValuePair<Object, float> pair in new List<KeyValuePair<Object, float>>(s_toDestroy))
 			{
 				if (pair.Value <= Time.s_time)
