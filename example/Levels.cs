@@ -43,12 +43,7 @@ public static class Levels
 	private static void Menu()
 	{
 		// Music and sounds
-		GameObject music = Obj("MusicHandler", null, Vector3.zero);
-		MusicHandler musicHandler = music.AddComponent<MusicHandler>();
-		musicHandler.m_mainMenuMusic = Sound("menuMusic", 60.0f);
-		musicHandler.m_inGameMusic = Sound("inGameMusic", 60.0f);
-		musicHandler.m_deadMenuMusic = Sound("deadMenuMusic", 60.0f);
-		Source(music, musicHandler.m_mainMenuMusic, true);
+		MusicHandler musicHandler = Music(false);
 
 		GameObject buttons = Obj("ButtonSoundsHandler", null, Vector3.zero);
 		ButtonSoundsHandler buttonSounds = buttons.AddComponent<ButtonSoundsHandler>();
@@ -213,12 +208,7 @@ public static class Levels
 	private static void Fight()
 	{
 		// Music and sounds
-		GameObject music = Obj("MusicHandler", null, Vector3.zero);
-		MusicHandler musicHandler = music.AddComponent<MusicHandler>();
-		musicHandler.m_mainMenuMusic = Sound("menuMusic", 60.0f);
-		musicHandler.m_inGameMusic = Sound("inGameMusic", 60.0f);
-		musicHandler.m_deadMenuMusic = Sound("deadMenuMusic", 60.0f);
-		Source(music, musicHandler.m_inGameMusic, true);
+		MusicHandler musicHandler = Music(true);
 
 		GameObject guiSounds = Obj("GUISoundsHandler", null, Vector3.zero);
 		GUISoundsHandler guiSoundsHandler = guiSounds.AddComponent<GUISoundsHandler>();
@@ -624,6 +614,17 @@ public static class Levels
 	}
 
 	// Prefabs and parts
+
+	private static MusicHandler Music(bool inGame)
+	{
+		GameObject music = Obj("MusicHandler", null, Vector3.zero);
+		MusicHandler musicHandler = music.AddComponent<MusicHandler>();
+		musicHandler.m_mainMenuMusic = Sound("menuMusic", 60.0f);
+		musicHandler.m_inGameMusic = Sound("inGameMusic", 60.0f);
+		musicHandler.m_deadMenuMusic = Sound("deadMenuMusic", 60.0f);
+		Source(music, inGame ? musicHandler.m_inGameMusic : musicHandler.m_mainMenuMusic, true);
+		return musicHandler;
+	}
 
 	private static OSAudioSource AudioPrefab()
 	{
