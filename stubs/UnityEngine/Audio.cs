@@ -3,8 +3,6 @@ namespace UnityEngine
 {
 	public enum AudioVelocityUpdateMode
 	{
-		Auto,
-		Fixed,
 		Dynamic
 	}
 

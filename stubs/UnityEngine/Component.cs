@@ -1,6 +1,4 @@
 // Stand-in for Unity's Component, Behaviour and MonoBehaviour, with the old shortcut properties the scripts use.
-using System;
-
 namespace UnityEngine
 {
 	public class Component : Object
@@ -35,7 +33,6 @@ namespace UnityEngine
 		public GUITexture guiTexture { get { return m_gameObject.guiTexture; } }
 		public GUIText guiText { get { return m_gameObject.guiText; } }
 		public ParticleEmitter particleEmitter { get { return m_gameObject.particleEmitter; } }
-		public Camera camera { get { return m_gameObject.camera; } }
 		public Collider collider { get { return m_gameObject.collider; } }
 
 		public T GetComponent<T>() where T : Component
@@ -43,19 +40,9 @@ namespace UnityEngine
 			return m_gameObject.GetComponent<T>();
 		}
 
-		public Component GetComponent(Type type)
-		{
-			return m_gameObject.GetComponent(type);
-		}
-
 		public bool CompareTag(string tag)
 		{
 			return m_gameObject.CompareTag(tag);
-		}
-
-		public void SendMessage(string methodName, object value = null)
-		{
-			m_gameObject.SendMessage(methodName, value);
 		}
 
 		// Engine components deep-copy their own state here after Instantiate copied their fields.

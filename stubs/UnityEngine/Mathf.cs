@@ -11,11 +11,8 @@ namespace UnityEngine
 		public static float Cos(float f) { return (float)System.Math.Cos(f); }
 		public static float Sqrt(float f) { return (float)System.Math.Sqrt(f); }
 		public static float Abs(float f) { return System.Math.Abs(f); }
-		public static int Abs(int value) { return System.Math.Abs(value); }
 		public static float Min(float a, float b) { return a < b ? a : b; }
-		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
-		public static int Max(int a, int b) { return a > b ? a : b; }
 
 		public static float Clamp(float value, float min, float max)
 		{
@@ -32,12 +29,6 @@ namespace UnityEngine
 			return Clamp(value, 0f, 1f);
 		}
 
-		// t is clamped to 0..1.
-		public static float Lerp(float from, float to, float t)
-		{
-			return from + (to - from) * Clamp01(t);
-		}
-
 		// Wraps t into 0..length.
 		public static float Repeat(float t, float length)
 		{
@@ -48,11 +39,6 @@ namespace UnityEngine
 		public static int RoundToInt(float f)
 		{
 			return (int)System.Math.Round(f);
-		}
-
-		public static bool Approximately(float a, float b)
-		{
-			return Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), 1e-44f);
 		}
 	}
 }

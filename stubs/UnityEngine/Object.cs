@@ -47,11 +47,6 @@ namespace UnityEngine
 			return base.GetHashCode();
 		}
 
-		public override string ToString()
-		{
-			return name + " (" + GetType().Name + ")";
-		}
-
 		private static bool IsNull(Object o)
 		{
 			return ReferenceEquals(o, null) || o.m_destroyed;
@@ -122,12 +117,6 @@ namespace UnityEngine
 				typed.SetValue(found[i], i);
 			}
 			return (Object[])typed;
-		}
-
-		public static Object Instantiate(Object original)
-		{
-			Transform t = original is GameObject ? ((GameObject)original).transform : ((Component)original).transform;
-			return Instantiate(original, t.position, t.rotation);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)

@@ -4,7 +4,6 @@ namespace UnityEngine
 {
 	public enum ForceMode
 	{
-		Force,
 		Impulse
 	}
 

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Quaternion: a rotation; Euler angles in degrees, applied z, then x, then y, as in Unity.
-using System.Globalization;
-
 namespace UnityEngine
 {
 	public struct Quaternion
@@ -37,11 +35,6 @@ namespace UnityEngine
 			return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
 		}
 
-		public static Quaternion Euler(Vector3 euler)
-		{
-			return Euler(euler.x, euler.y, euler.z);
-		}
-
 		// Angles in 0..360 that Euler turns back into this rotation.
 		public Vector3 eulerAngles
 		{
@@ -75,10 +68,6 @@ namespace UnityEngine
 					ez = 0.0;
 				}
 				return new Vector3(Mathf.Repeat((float)(ex * 180.0 / System.Math.PI), 360f), Mathf.Repeat((float)(ey * 180.0 / System.Math.PI), 360f), Mathf.Repeat((float)(ez * 180.0 / System.Math.PI), 360f));
-			}
-			set
-			{
-				this = Euler(value);
 			}
 		}
 
@@ -167,11 +156,6 @@ namespace UnityEngine
 			Vector3 axis = new Vector3(q.x, q.y, q.z);
 			Vector3 t = Vector3.Cross(axis, v) * 2f;
 			return v + t * q.w + Vector3.Cross(axis, t);
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 		}
 	}
 }

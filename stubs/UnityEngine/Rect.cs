@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Rect: x, y, width and height, mutable as the scripts change them field by field.
-using System.Globalization;
-
 namespace UnityEngine
 {
 	public struct Rect
@@ -16,22 +14,6 @@ namespace UnityEngine
 			this.y = y;
 			this.width = width;
 			this.height = height;
-		}
-
-		public float xMin { get { return x; } }
-		public float xMax { get { return x + width; } }
-		public float yMin { get { return y; } }
-		public float yMax { get { return y + height; } }
-
-		// The lower edges are inside, the upper ones are not.
-		public bool Contains(Vector2 point)
-		{
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "(left:{0:F2}, top:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
 		}
 	}
 }

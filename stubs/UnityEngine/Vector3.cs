@@ -26,11 +26,6 @@ namespace UnityEngine
 		public float magnitude { get { return Mathf.Sqrt(sqrMagnitude); } }
 		public Vector3 normalized { get { return Normalize(this); } }
 
-		public void Normalize()
-		{
-			this = Normalize(this);
-		}
-
 		// Too short a vector becomes zero, as in Unity.
 		public static Vector3 Normalize(Vector3 v)
 		{
