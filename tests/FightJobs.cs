@@ -683,6 +683,11 @@ public class FightJobs : Play
 			Assert.True(WaitFor(() => FindAll<EnemySurvive>().Count(e => e.tag == "Enemy") == 8, 2.0f));
 			m_spawner.m_spawnEvery = 1000.0f;
 			int killed = m_player.GetEnemiesKilled();
+			if (rank == 1)
+			{
+				// A block just before: the teleport swings go where the raccoon faces, not where the last tap went
+				Tap(512, 384);
+			}
 			UseReward();
 			Assert.True(WaitFor(() => Shows("texture killingSpreeBanner"), 0.5f));
 			Assert.True(WaitFor(() => m_player.transform.position != Vector3.zero, 3.0f));

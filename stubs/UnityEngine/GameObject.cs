@@ -104,7 +104,7 @@ namespace UnityEngine
 			{
 				if (c is MonoBehaviour && !c.m_destroyed)
 				{
-					Scene.Call(c, methodName, value, true);
+					Scene.Call(c, methodName, value);
 				}
 			}
 		}

@@ -75,12 +75,7 @@ namespace UnityEngine
 
 		public static void DontDestroyOnLoad(Object obj)
 		{
-			GameObject go = obj as GameObject;
-			if (obj is Component)
-			{
-				go = ((Component)obj).gameObject;
-			}
-			go.transform.root.gameObject.m_keep = true;
+			((GameObject)obj).transform.root.gameObject.m_keep = true;
 		}
 
 		public static Object FindObjectOfType(Type type)
@@ -96,11 +91,6 @@ namespace UnityEngine
 			{
 				if (!go.m_active || go.m_destroyed)
 				{
-					continue;
-				}
-				if (type == typeof(GameObject))
-				{
-					found.Add(go);
 					continue;
 				}
 				foreach (Component c in go.m_components)

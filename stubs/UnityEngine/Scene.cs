@@ -38,7 +38,7 @@ namespace UnityEngine
 
 		// Messages
 
-		internal static object Call(Component target, string methodName, object value, bool withValue)
+		internal static object Call(Component target, string methodName, object value)
 		{
 			MethodInfo method = Find(target.GetType(), methodName);
 			if (method == null)
@@ -83,7 +83,7 @@ namespace UnityEngine
 		{
 			if (!c.m_destroyed)
 			{
-				Call(c, methodName, value, value != null);
+				Call(c, methodName, value);
 			}
 		}
 
@@ -313,7 +313,7 @@ namespace UnityEngine
 				if (Runs(b) && !b.m_started)
 				{
 					b.m_started = true;
-					IEnumerator routine = Call(b, "Start", null, false) as IEnumerator;
+					IEnumerator routine = Call(b, "Start", null) as IEnumerator;
 					if (routine != null)
 					{
 						s_coroutines.Add(new KeyValuePair<MonoBehaviour, IEnumerator>(b, routine));

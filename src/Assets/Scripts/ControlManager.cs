@@ -190,7 +190,7 @@ public class ControlManager : MonoBehaviour
 		m_staff.SetLastAttack(false);
 		m_staff.ReactivateDetection();		
 		
-		if(m_direction != Vector3.zero)
+		if(_direction != Vector3.zero)
 		{	
 			OSAudioSource audioSource = Instantiate(m_audioSourcePrefab, m_transform.position, m_transform.rotation) as OSAudioSource;
             audioSource.Play(
