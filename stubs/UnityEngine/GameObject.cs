@@ -72,7 +72,7 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component
 		{
 			Component c = Attach(typeof(T));
-			Scene.ComponentAdded(c);
+			Scene.Wake(c);
 			return (T)c;
 		}
 

@@ -16,7 +16,7 @@ namespace UnityEngine
 		public static List<string> Errors = new List<string>();
 		public static Dictionary<Type, int> ExecutionOrder = new Dictionary<Type, int>();
 
-		public static void Reset(int seed = 1)
+		public static void Reset()
 		{
 			Scene.Clear();
 			Time.s_time = 0.0f;
@@ -24,7 +24,7 @@ namespace UnityEngine
 			Time.timeScale = 1.0f;
 			Screen.width = 1024;
 			Screen.height = 768;
-			Random.seed = seed;
+			Random.seed = 1;
 			HasQuit = false;
 			Errors.Clear();
 			Input.Set(null, default(KeyCode));
@@ -32,7 +32,7 @@ namespace UnityEngine
 			PlayerPrefs.Load();
 		}
 
-		public static void Start(int level = 0)
+		public static void Start(int level)
 		{
 			Scene.Load(level);
 		}

@@ -138,7 +138,7 @@ namespace UnityEngine
 			}
 		}
 
-		private static void Wake(Component c)
+		internal static void Wake(Component c)
 		{
 			if (c.m_destroyed || !Live(c.gameObject))
 			{
@@ -157,11 +157,6 @@ namespace UnityEngine
 			{
 				Send(c, "OnEnable");
 			}
-		}
-
-		internal static void ComponentAdded(Component c)
-		{
-			Wake(c);
 		}
 
 		internal static void ActiveChanged(GameObject go)
