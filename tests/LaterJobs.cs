@@ -67,6 +67,14 @@ public class LaterJobs : Play
 		return player.m_achievementNotification.active ? player.m_achievementGUIText.text : string.Empty;
 	}
 
+	// The achievement's banner is up and heard, then hides
+	private static void Achieved(string text)
+	{
+		Assert.Equal(text, Achievement());
+		Assert.True(Playing("achievement"));
+		Assert.True(WaitFor(() => Achievement() == string.Empty, 3.0f));
+	}
+
 	private int Count(string line)
 	{
 		return m_output.Count(l => l == line);
@@ -119,7 +127,7 @@ public class LaterJobs : Play
 		Assert.Equal(string.Empty, Achievement());
 		player.IncrementCounter(EnemySurviveType.MELEE);
 		Host.Frame();
-		Assert.Equal("Achieved: Raccoon Revenue \t 15pts.", Achievement());
+		Achieved("Achieved: Raccoon Revenue \t 15pts.");
 		for (int i = 0; i < 10; i++)
 		{
 			player.IncrementCombo();
@@ -134,7 +142,7 @@ public class LaterJobs : Play
 		Assert.NotEqual("done", EncryptedPlayerPrefs.GetString("a_50Combo"));
 		player.IncrementCombo();
 		Host.Frame();
-		Assert.Equal("Achieved: Combo Kid \t 10pts", Achievement());
+		Achieved("Achieved: Combo Kid \t 10pts");
 		for (int i = 0; i < 4; i++)
 		{
 			player.IncrementCounter(EnemySurviveType.MELEE, false);
@@ -143,13 +151,12 @@ public class LaterJobs : Play
 		Assert.NotEqual("done", EncryptedPlayerPrefs.GetString("a_ToughRaccoon1"));
 		player.IncrementCounter(EnemySurviveType.MELEE, false);
 		Host.Frame();
-		Assert.Equal("Achieved: Survival of the Ninja \t 5pts", Achievement());
+		Achieved("Achieved: Survival of the Ninja \t 5pts");
 		Score(30000.0f);
 		Host.Frame();
 		Assert.NotEqual("done", EncryptedPlayerPrefs.GetString("a_GorillaFearLess1"));
 		Assert.NotEqual("done", EncryptedPlayerPrefs.GetString("a_NoReward1"));
-		// Each shows once, then hides for good
-		Assert.True(WaitFor(() => Achievement() == string.Empty, 3.0f));
+		Assert.Equal(string.Empty, Achievement());
 
 		// Another game: what is done stays silent; no gorilla, no reward: the fearless ones at 3000 and 25000
 		Host.Key(KeyCode.Escape);
@@ -166,15 +173,14 @@ public class LaterJobs : Play
 		Assert.Equal(string.Empty, Achievement());
 		Score(1.0f);
 		Host.Frame();
-		Assert.Equal("Achieved: Primate \t 5pts", Achievement());
+		Achieved("Achieved: Primate \t 5pts");
 		Score(21999.0f);
 		Host.Frame();
 		Assert.NotEqual("done", EncryptedPlayerPrefs.GetString("a_NoReward1"));
 		Score(1.0f);
 		Host.Frame();
-		Assert.Equal("Achieved: Fearless student \t 15pts", Achievement());
 		Assert.Equal("done", EncryptedPlayerPrefs.GetString("a_GorillaFearLess3"));
-		Assert.True(WaitFor(() => Achievement() == string.Empty, 3.0f));
+		Achieved("Achieved: Fearless student \t 15pts");
 		Assert.Empty(Host.Errors);
 	}
 

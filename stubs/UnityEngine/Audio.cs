@@ -58,6 +58,7 @@ namespace UnityEngine
 		{
 			if (playOnAwake && enabled)
 			{
+				Stop();
 				Play();
 			}
 		}

@@ -50,7 +50,7 @@ namespace UnityEngine
 		{
 		}
 
-		// Engine components react to entering the scene here (an AudioSource playing on awake).
+		// Engine components react to entering the scene or being activated here (an AudioSource playing on awake).
 		internal virtual void EngineAwake()
 		{
 		}

@@ -147,12 +147,12 @@ namespace UnityEngine
 			if (!c.m_awake)
 			{
 				c.m_awake = true;
-				c.EngineAwake();
 				if (c is MonoBehaviour)
 				{
 					Send(c, "Awake");
 				}
 			}
+			c.EngineAwake();
 			if (c is MonoBehaviour && ((Behaviour)c).m_enabled && Live(c.gameObject))
 			{
 				Send(c, "OnEnable");
