@@ -529,6 +529,15 @@ public class LaterJobs : Play
 		Assert.InRange(Time.time - start, 0.9f, 1.1f);
 		Wait(2.0f);
 		Assert.True(stream && stream.audio.isPlaying);
+
+		// A paused start is not a finished one: the next turtle's goes on to its loop only after the pause
+		OSAudioSource first = stream;
+		Assert.True(WaitFor(() => (stream = Array.Find(FindAll<OSAudioSource>(), s => s != first && s.audio.isPlaying && s.audio.clip.name == "streamAttackStart")) != null, 60.0f));
+		Tap(30, 30);
+		Wait(1.5f);
+		Assert.Equal("streamAttackStart", stream.audio.clip.name);
+		Tap(333, 384);
+		Assert.True(WaitFor(() => stream.audio.clip.name == "streamAttack", 6.0f));
 		Assert.Empty(Host.Errors);
 	}
 

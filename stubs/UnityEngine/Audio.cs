@@ -1,4 +1,4 @@
-// Stand-in for Unity's AudioSource: a clip that plays, pauses and stops, with a time that stops at the clip's length.
+// Stand-in for Unity's AudioSource: a clip that plays, pauses and stops, with a time that goes back to zero when the clip ends, as Unity's does.
 namespace UnityEngine
 {
 	public enum AudioVelocityUpdateMode
@@ -78,7 +78,7 @@ namespace UnityEngine
 				}
 				else
 				{
-					time = clip.length;
+					time = 0.0f;
 					m_playing = false;
 				}
 			}

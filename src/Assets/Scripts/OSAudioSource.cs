@@ -32,7 +32,8 @@ public class OSAudioSource : MonoBehaviour
 	void Update()
 	{
 		// If we have 2 sounds to play and the first one is finished playing
-		if(m_haveTwoSounds && m_audioSource.time >= m_audioSource.clip.length && m_audioSource.clip == m_firstClip)
+		// (a finished source stops and goes back to zero, a paused one keeps its time)
+		if(m_haveTwoSounds && !m_audioSource.isPlaying && m_audioSource.time == 0.0f && m_audioSource.clip == m_firstClip)
 		{
 			Play(m_secondClip, m_audioSource.volume, m_secondClipIsLooped);
 		}
