@@ -552,7 +552,12 @@ public class FightJobs : Play
 		Wait(1.0f);
 		Assert.Equal(1.2f, m_player.m_energy - energy, 2);
 
-		Fight("Normal", OneWolfAtATime);
+		// Its timer shows and goes even where the designer attached no sound to it
+		Fight("Normal", (player, spawner) =>
+		{
+			OneWolfAtATime(player, spawner);
+			player.m_GUIManager.m_popUpRewardTimer.m_soundAttached = false;
+		});
 		Assert.True(WaitFor(() => m_player.m_lives < 3.0f, 10.0f));
 		ComboTo(10, 29);
 		Assert.Equal(RewardType.HEALTH, m_player.GetReward());
@@ -562,7 +567,9 @@ public class FightJobs : Play
 		Assert.True(WaitFor(() => Shows("texture healthRewardNotification"), 0.5f));
 		Wait(1.0f);
 		Assert.Equal(2.6f, m_player.m_lives, 1);
+		Assert.Contains("\"\" rewardTimerBar", Screen());
 		Assert.True(WaitFor(() => m_player.m_lives == 3.0f, 1.0f));
+		Assert.True(WaitFor(() => !Shows("rewardTimerBar"), 10.0f));
 		Assert.Empty(Host.Errors);
 	}
 

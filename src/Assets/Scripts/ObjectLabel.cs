@@ -25,6 +25,7 @@ public class ObjectLabel : MonoBehaviour
 	
 	public void SetText(string text)
 	{
+		m_text3d = GetComponent<TextMesh>();
 		m_text3d.text = text;
 	}
 }

@@ -57,7 +57,7 @@ public class PopUpRewardTimer : MonoBehaviour {
 			//IF THE TIMER IS NOT DISPLAYED, I CAN RETURN
 			return;
 		}
-		else
+		else if (m_soundAttached)
 		{
 			//THE TIMER IS DISPLAYED SO THE SOUND EFFECT IS PLAYING
 			if (m_GUIManager.IsPaused() == true)
@@ -97,11 +97,14 @@ public class PopUpRewardTimer : MonoBehaviour {
 
 			
 			//SOUND CODING
-			m_audioSource.clip = m_timerIn;
-			m_audioSource.loop = false;
-			if (EncryptedPlayerPrefs.GetString("Sounds") == "on")
+			if (m_soundAttached)
 			{
-				m_audioSource.Play();
+				m_audioSource.clip = m_timerIn;
+				m_audioSource.loop = false;
+				if (EncryptedPlayerPrefs.GetString("Sounds") == "on")
+				{
+					m_audioSource.Play();
+				}
 			}
 			//END OF SOUND CODING
 			
@@ -125,11 +128,14 @@ public class PopUpRewardTimer : MonoBehaviour {
 	{
 		
 		//SOUND CODING
-		m_audioSource.clip = m_timerOut;
-		m_audioSource.loop = false;
-		if (EncryptedPlayerPrefs.GetString("Sounds") == "on")
+		if (m_soundAttached)
 		{
-			m_audioSource.Play();
+			m_audioSource.clip = m_timerOut;
+			m_audioSource.loop = false;
+			if (EncryptedPlayerPrefs.GetString("Sounds") == "on")
+			{
+				m_audioSource.Play();
+			}
 		}
 		//END OF SOUND CODING	
 		
@@ -176,11 +182,14 @@ public class PopUpRewardTimer : MonoBehaviour {
 	private void PlayTickingSound()
 	{
 		//SOUND CODING
-		m_audioSource.clip = m_timerTicking;
-		m_audioSource.loop = true;
-		if (EncryptedPlayerPrefs.GetString("Sounds") == "on")
+		if (m_soundAttached)
 		{
-			m_audioSource.Play();
+			m_audioSource.clip = m_timerTicking;
+			m_audioSource.loop = true;
+			if (EncryptedPlayerPrefs.GetString("Sounds") == "on")
+			{
+				m_audioSource.Play();
+			}
 		}
 		//END OF SOUND CODING	
 		
