@@ -254,7 +254,7 @@ public class AdDisplayer : MonoBehaviour {
 	private void FadeIn() {
 		Color color = m_GUITexture.color;
 		
-		color.a = (1.0f -(m_timer - (m_adsDuration + m_fadeOutDuration))) * m_fadePercentage/m_fadeInDuration;
+		color.a = (m_fadeInDuration -(m_timer - (m_adsDuration + m_fadeOutDuration))) * m_fadePercentage/m_fadeInDuration;
 		m_GUITexture.color = color;
 	}
 	

@@ -239,7 +239,7 @@ public class ControlManager : MonoBehaviour
 	{
 		ComputeADirectionAndCurrentZone(touchPos);
 		
-		if(m_player.m_energy > 1 && m_currentTouch == m_lastTouch)
+		if(m_player.m_energy >= 1 && m_currentTouch == m_lastTouch)
 		{	
 			m_staff.SetLastAttack(true);
 			m_staff.ReactivateDetection();

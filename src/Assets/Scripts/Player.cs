@@ -792,7 +792,7 @@ public class Player : MonoBehaviour
 		if (m_lives > 0)
 		{
 			OSAudioSource hit = Instantiate(m_audioSourcePrefab, m_transform.position, m_transform.rotation) as OSAudioSource;
-			hit.Play(m_getHitSounds[Random.Range(0, m_getHitSounds.Length - 1)], m_volume, false);
+			hit.Play(m_getHitSounds[Random.Range(0, m_getHitSounds.Length)], m_volume, false);
 			if (m_blocking)
 				iTween.ShakePosition(Camera.main.gameObject, iTween.Hash("amount", new Vector3(0.5f, 0.0f, 0.5f), "time", 0.1f));
 			else
@@ -802,7 +802,7 @@ public class Player : MonoBehaviour
 		{
 			Time.timeScale = 1.0f;
 			OSAudioSource soundDeath = Instantiate(m_audioSourcePrefab, m_transform.position, m_transform.rotation) as OSAudioSource;
-			soundDeath.PlayTwoSounds(m_getHitSounds[Random.Range(0, m_getHitSounds.Length - 1)], m_dizzySound, m_volume, false);
+			soundDeath.PlayTwoSounds(m_getHitSounds[Random.Range(0, m_getHitSounds.Length)], m_dizzySound, m_volume, false);
 			if (m_slowMotionRewardTimer > 0)
 				m_slowMotionRewardTimer = 0;
 			m_GUIManager.SetPlayerIsDead(true);

@@ -321,7 +321,7 @@ public class EnemySurvive : MonoBehaviour
 				}
 
 				OSAudioSource audio = Instantiate(m_audioSourcePrefab, m_transform.position, m_transform.rotation) as OSAudioSource;
-				audio.Play(m_wolfLongAttackVoices[Random.Range(0, m_wolfLongAttackVoices.Length - 1)], m_volume, false);
+				audio.Play(m_wolfLongAttackVoices[Random.Range(0, m_wolfLongAttackVoices.Length)], m_volume, false);
 				m_wasACircleRound = true;
 				GoAttackPlayer();
 				m_threshold = 0.5f;
@@ -396,13 +396,13 @@ public class EnemySurvive : MonoBehaviour
 			switch (m_type)
 			{
 			case EnemySurviveType.MELEE:
-				m_getHitSoundAudioSource.Play(m_wolfGetHitSounds[Random.Range(0, m_wolfGetHitSounds.Length - 1)], m_volume, false);
+				m_getHitSoundAudioSource.Play(m_wolfGetHitSounds[Random.Range(0, m_wolfGetHitSounds.Length)], m_volume, false);
 				break;
 			case EnemySurviveType.STEALER:
-				m_getHitSoundAudioSource.Play(m_turtleGetHitSounds[Random.Range(0, m_turtleGetHitSounds.Length - 1)], m_volume, false);
+				m_getHitSoundAudioSource.Play(m_turtleGetHitSounds[Random.Range(0, m_turtleGetHitSounds.Length)], m_volume, false);
 				break;
 			case EnemySurviveType.RANGED:
-				m_getHitSoundAudioSource.Play(m_gorillaGetHitSounds[Random.Range(0, m_gorillaGetHitSounds.Length - 1)], m_volume, false);
+				m_getHitSoundAudioSource.Play(m_gorillaGetHitSounds[Random.Range(0, m_gorillaGetHitSounds.Length)], m_volume, false);
 				break;
 			}
 
@@ -657,7 +657,7 @@ public class EnemySurvive : MonoBehaviour
 				if (!m_wasACircleRound)
 				{
 					OSAudioSource audio = Instantiate(m_audioSourcePrefab, m_transform.position, m_transform.rotation) as OSAudioSource;
-					audio.Play(m_wolfShortAttackVoices[Random.Range(0, m_wolfShortAttackVoices.Length - 1)], m_volume, false);
+					audio.Play(m_wolfShortAttackVoices[Random.Range(0, m_wolfShortAttackVoices.Length)], m_volume, false);
 				}
 				Attack ();				
 			}

@@ -28,11 +28,11 @@ public class EnemyWeaponSurvive : MonoBehaviour
 			OSAudioSource audio = Instantiate(m_audioSourcePrefab, m_transform.position, m_transform.rotation) as OSAudioSource;
 			if (!m_enemy.PlayerIsBlocking())
 			{
-				audio.Play(m_hitSounds[Random.Range(0, m_hitSounds.Length - 1)], m_volume, false);			
+				audio.Play(m_hitSounds[Random.Range(0, m_hitSounds.Length)], m_volume, false);			
 			}
 			else
 			{
-				audio.Play(m_hitBlockSounds[Random.Range(0, m_hitBlockSounds.Length - 1)], m_volume, false);						
+				audio.Play(m_hitBlockSounds[Random.Range(0, m_hitBlockSounds.Length)], m_volume, false);						
 			}
 			m_enemy.Disappear();
 			m_striked = true;

@@ -241,7 +241,7 @@ public class SpawnerManager : MonoBehaviour
 		if(m_circleRound)
 		{
 			enemy.SetMeleeThreshold(m_meleeThresholdCircleRound);
-			enemy.SetPreparationTime(Random.Range(1, 2) + m_enemySpawned % 8);
+			enemy.SetPreparationTime(Random.Range(1.0f, 2.0f) + m_enemySpawned % 8);
 		}
 		
 		enemy.SetRunSpeed(m_initialEnemySpeed);

@@ -30,7 +30,7 @@ public class EnemyEnergyBall : MonoBehaviour {
 	}
 
 	void Start(){
-		m_audioSource.clip = m_fireSounds[Random.Range(0, m_fireSounds.Length-1)];
+		m_audioSource.clip = m_fireSounds[Random.Range(0, m_fireSounds.Length)];
 		if(EncryptedPlayerPrefs.GetString("Sounds") =="on"){
 			m_audioSource.Play();
 		}
@@ -40,9 +40,9 @@ public class EnemyEnergyBall : MonoBehaviour {
 		if (o.CompareTag("Player")) {
 			OSAudioSource p = Instantiate(m_audioSourcePrefab, m_transform.position, m_transform.rotation) as OSAudioSource;
 			if (!m_player.IsBlocking()) {
-				p.Play(m_hitSounds[Random.Range(0, m_hitSounds.Length-1)], m_volume, false);
+				p.Play(m_hitSounds[Random.Range(0, m_hitSounds.Length)], m_volume, false);
 			} else {
-				p.Play(m_hitBlockSounds[Random.Range(0, m_hitBlockSounds.Length-1)], m_volume, false);
+				p.Play(m_hitBlockSounds[Random.Range(0, m_hitBlockSounds.Length)], m_volume, false);
 			}
 			m_player.InflictDamageToMe(m_damages, m_transform.position);
 			Instantiate(m_explosionPrefab, m_transform.position, m_transform.rotation);

@@ -171,13 +171,13 @@ public class AnimateEnemySurvive : MonoBehaviour {
 		if (m_animation.IsPlaying(m_death.name) && m_animation[m_death.name].time >= m_animation[m_death.name].length * 0.95f) {
 			if(m_type == EnemySurviveType.MELEE){
 				OSAudioSource p = Instantiate(m_audioSourcePrefab, m_transform.position, m_transform.rotation) as OSAudioSource;
-				p.Play(m_wolfBodyFallSounds[Random.Range(0, m_wolfBodyFallSounds.Length-1)], 1.0f, false);
+				p.Play(m_wolfBodyFallSounds[Random.Range(0, m_wolfBodyFallSounds.Length)], 1.0f, false);
 			}else if(m_type == EnemySurviveType.STEALER){
 				OSAudioSource p = Instantiate(m_audioSourcePrefab, m_transform.position, m_transform.rotation) as OSAudioSource;
-				p.Play(m_turtleBodyFallSounds[Random.Range(0, m_turtleBodyFallSounds.Length-1)], 1.0f, false);
+				p.Play(m_turtleBodyFallSounds[Random.Range(0, m_turtleBodyFallSounds.Length)], 1.0f, false);
 			}else if(m_type == EnemySurviveType.RANGED){
 				OSAudioSource p = Instantiate(m_audioSourcePrefab, m_transform.position, m_transform.rotation) as OSAudioSource;
-				p.Play(m_gorillaBodyFallSounds[Random.Range(0, m_gorillaBodyFallSounds.Length-1)], 1.0f, false);
+				p.Play(m_gorillaBodyFallSounds[Random.Range(0, m_gorillaBodyFallSounds.Length)], 1.0f, false);
 			}
 			Destroy (gameObject);
 		}
@@ -190,10 +190,10 @@ public class AnimateEnemySurvive : MonoBehaviour {
 		if (m_animation.IsPlaying("DeathBall") && m_animation["DeathBall"].time >= m_animation["DeathBall"].length * 0.95f) {
 			if(m_type == EnemySurviveType.STEALER){
 				OSAudioSource p = Instantiate(m_audioSourcePrefab, m_transform.position, m_transform.rotation) as OSAudioSource;
-				p.Play(m_turtleBodyFallSounds[Random.Range(0, m_turtleBodyFallSounds.Length-1)], 1.0f, false);
+				p.Play(m_turtleBodyFallSounds[Random.Range(0, m_turtleBodyFallSounds.Length)], 1.0f, false);
 			}else if(m_type == EnemySurviveType.RANGED){
 				OSAudioSource p = Instantiate(m_audioSourcePrefab, m_transform.position, m_transform.rotation) as OSAudioSource;
-				p.Play(m_gorillaBodyFallSounds[Random.Range(0, m_gorillaBodyFallSounds.Length-1)], 1.0f, false);
+				p.Play(m_gorillaBodyFallSounds[Random.Range(0, m_gorillaBodyFallSounds.Length)], 1.0f, false);
 			}
 			Destroy (gameObject);
 		}

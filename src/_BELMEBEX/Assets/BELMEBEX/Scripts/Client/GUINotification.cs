@@ -171,7 +171,7 @@ public class GUINotification : MonoBehaviour {
 				iTween.Stop(this.gameObject,"color");
 				iTween.FadeTo(m_GUITexture.gameObject, iTween.Hash("alpha",0, "time", m_time,"delay",0f,"easetype",m_easeTypeFade));
 			}
-			if (m_oneShot )
+			if (m_oneShot && !m_moveOut)
 			{
 				DestroyImmediate(this);
 			}
