@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class GUIManager : MonoBehaviour {
 	
@@ -222,8 +221,6 @@ public class GUIManager : MonoBehaviour {
 
 	//AUDIOSOURCE PREFAB
 	public OSAudioSource m_audioSourcePrefab;
-
-	private static Dictionary<string, int> ai;
 
 	public float m_volume = 1f;
 
