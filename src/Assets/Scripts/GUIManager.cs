@@ -570,7 +570,7 @@ public class GUIManager : MonoBehaviour {
 			else if(!m_menuIsFading && m_mainCameraIsActive && !m_isDisplayingAds)
 			{
 				DisplayHealthBar();
-				DisplayenergyBar();
+				DisplayEnergyBar();
 				DisplayScores();
 				
 				DisplayCombo();
@@ -874,7 +874,7 @@ public class GUIManager : MonoBehaviour {
 		GUI.Box(m_healthPBRect, string.Empty, m_healthPBGUIStyle);
 	}
 	
-	void DisplayenergyBar()
+	void DisplayEnergyBar()
 	{
 		// Display energy bar (front-end)
 		GUI.Box(m_energyBGDRect, string.Empty, m_energyBGDGUIStyle);

@@ -41,7 +41,7 @@ public class EnemySurvive : MonoBehaviour
 	float m_threshold;
 	bool m_hasBeenCounted;
 	bool m_wasACircleRound;
-	bool m_launchedenergyBall;
+	bool m_launchedEnergyBall;
 	int m_damages = 1;	
 	Transform m_transform;
 	Vector3 m_direction;
@@ -542,7 +542,7 @@ public class EnemySurvive : MonoBehaviour
 			{
 				m_trailOptional.enabled = true;
 			}		
-			ThrowAenergyBall();
+			ThrowAnEnergyBall();
 		}
 		else if (m_type == EnemySurviveType.STEALER)
 		{
@@ -551,7 +551,7 @@ public class EnemySurvive : MonoBehaviour
 			{
 				m_trailOptional.enabled = true;
 			}		
-			StealenergyFromPlayer();
+			StealEnergyFromPlayer();
 		}
 	}	
 	
@@ -568,15 +568,15 @@ public class EnemySurvive : MonoBehaviour
 		m_animation.Run ();
 	}
 	
-	private void ThrowAenergyBall()
+	private void ThrowAnEnergyBall()
 	{
 		RangeAttackPlayer();
-		if (!m_player.IsInGodMode() && animation["Attack"].time > animation["Attack"].length * 0.43f && !m_launchedenergyBall)
+		if (!m_player.IsInGodMode() && animation["Attack"].time > animation["Attack"].length * 0.43f && !m_launchedEnergyBall)
 		{
 			m_powerballClone.Launch(m_attackSpeed);
-			m_launchedenergyBall = true;
+			m_launchedEnergyBall = true;
 		}
-		if (m_launchedenergyBall && animation["Attack"].time >= animation["Attack"].length)
+		if (m_launchedEnergyBall && animation["Attack"].time >= animation["Attack"].length)
 		{
 			Disappear();
 		}
@@ -597,7 +597,7 @@ public class EnemySurvive : MonoBehaviour
 		m_animation.StealAttack();
 	}
 	
-	private void StealenergyFromPlayer()
+	private void StealEnergyFromPlayer()
 	{
 		if (m_lightningbolt.EatingEnergy() && !m_player.IsInGodMode() && !m_player.m_invincible)
 		{		
