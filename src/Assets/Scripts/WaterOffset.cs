@@ -7,8 +7,6 @@ public class WaterOffset : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		float tempFloat = Mathf.Repeat (Time.time * m_waterSpeed, 1.0f);
-		
-		renderer.material.mainTextureOffset = new Vector2 (0.0f, tempFloat);
+		renderer.material.mainTextureOffset = new Vector2 (0.0f, Mathf.Repeat (Time.time * m_waterSpeed, 1.0f));
 	}
 }

@@ -27,7 +27,7 @@ public class LightningBolt : MonoBehaviour
 	{
 		m_transform = transform;
 		m_particlesColor = Color.magenta * 0.5f;
-		m_oneOverZigs = 1f / (float)m_zigs;
+		m_oneOverZigs = 1f / m_zigs;
 		particleEmitter.emit = false;
 		particleEmitter.Emit(m_zigs);
 		m_particles = particleEmitter.particles;
@@ -78,7 +78,7 @@ public class LightningBolt : MonoBehaviour
 		{
 			Vector3 position = Vector3.Lerp(m_transform.position, m_currentTargetPos, m_oneOverZigs * i);
 			Vector3 offset = new Vector3(m_noise.Noise(time + position.x, time + position.y, time + position.z), m_noise.Noise(time2 + position.x, time2 + position.y, time2 + position.z), m_noise.Noise(time3 + position.x, time3 + position.y, time3 + position.z));
-			position = position + (offset * m_scale * ((float)i * m_oneOverZigs));
+			position = position + (offset * m_scale * (i * m_oneOverZigs));
 			m_particles[i].position = position;
 			m_particles[i].color = m_particlesColor;
 			m_particles[i].energy = 1f;

@@ -38,7 +38,7 @@ public class Staff : MonoBehaviour
 			return;
 		}
 
-		m_active = (m_player.IsAttacking()) ? (true) : (false);
+		m_active = m_player.IsAttacking();
 
 		if(m_timer < m_slowMoDuration && m_slowMotionActivated)
 		{
@@ -148,15 +148,13 @@ public class Staff : MonoBehaviour
 
 	public void LongerRange()
 	{
-		Vector3 center = new Vector3(-0.75f, 0.0f, 0.0f);
-		m_collider.center = center;
+		m_collider.center = new Vector3(-0.75f, 0.0f, 0.0f);
 		m_collider.size = new Vector3(4.0f, 1f, 1f);
 	}
 
 	public void NormalRange()
 	{
-		Vector3 center = new Vector3(1.5f, 0.0f, 0.0f);
-		m_collider.center = center;
+		m_collider.center = new Vector3(1.5f, 0.0f, 0.0f);
 		m_collider.size = new Vector3(3.0f, 1f, 1f);
 	}
 }

@@ -216,7 +216,7 @@ public class GUINotification : MonoBehaviour {
 
 	public void ChangeTexture(Texture2D tex)
 	{
-		m_GUITexture.texture = (Texture)tex;
+		m_GUITexture.texture = tex;
 		
 	}
 	public void ChangeAudioClip(AudioClip clip)
