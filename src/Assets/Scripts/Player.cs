@@ -575,9 +575,9 @@ public class Player : MonoBehaviour
 	private void KillAnEnemy()
 	{
 		Instantiate(m_teleportParticles, m_transform.position, m_transform.rotation);
-		GameObject currenEnemy = m_killingSpreeEnemies[0];
-		m_transform.position = currenEnemy.transform.position + currenEnemy.transform.forward * 10;
-		m_transform.forward = -currenEnemy.transform.forward;
+		GameObject currentEnemy = m_killingSpreeEnemies[0];
+		m_transform.position = currentEnemy.transform.position + currentEnemy.transform.forward * 10;
+		m_transform.forward = -currentEnemy.transform.forward;
 		Instantiate(m_teleportParticles, m_transform.position, m_transform.rotation);
 		m_controlManager.KillingSpreeAttack(m_transform.forward);
 		m_killingSpreeEnemies.RemoveAt(0);
@@ -873,8 +873,8 @@ public class Player : MonoBehaviour
 		m_combo++;
 		if (m_combo == 2)
 		{
-			OSAudioSource GetComboLost = Instantiate(m_audioSourcePrefab, transform.position, Quaternion.identity) as OSAudioSource;
-			GetComboLost.Play(m_getComboSound, m_volume2D * 0.75f, false);
+			OSAudioSource GetCombo = Instantiate(m_audioSourcePrefab, transform.position, Quaternion.identity) as OSAudioSource;
+			GetCombo.Play(m_getComboSound, m_volume2D * 0.75f, false);
 		}
 		m_comboGUI = m_combo;
 		if (m_combo > m_bestCombo)

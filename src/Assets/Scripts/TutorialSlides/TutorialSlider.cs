@@ -29,7 +29,7 @@ public class TutorialSlider : MonoBehaviour
 	private Rect						m_loadTutorialRect;
 	
 	private bool						m_moving;
-	private bool						m_redAllTutorial;
+	private bool						m_readAllTutorial;
 	private bool						m_clickedPlayButton;
 	
 	private float						m_width;
@@ -98,7 +98,7 @@ public class TutorialSlider : MonoBehaviour
 			
 			if( m_numCurrentSlide >= m_tutorialSlides.Length - 1 )
 			{
-				m_redAllTutorial = true;
+				m_readAllTutorial = true;
 				
 				if( !EncryptedPlayerPrefs.HasKey("FirstTime"))
 				{
@@ -131,7 +131,7 @@ public class TutorialSlider : MonoBehaviour
 			{
 				if( m_cameraManager.GetCameraState() == CameraState.MOVING && EncryptedPlayerPrefs.HasKey("FirstTime") && EncryptedPlayerPrefs.GetString("FirstTime") == "yes")
 				{
-					if( m_redAllTutorial )
+					if( m_readAllTutorial )
 					{
 						if( GUI.Button(m_loadTutorialRect, string.Empty, m_loadGUIStyle) )
 						{
