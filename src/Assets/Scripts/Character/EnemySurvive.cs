@@ -324,7 +324,7 @@ public class EnemySurvive : MonoBehaviour
 				audio.Play(m_wolfLongAttackVoices[Random.Range(0, m_wolfLongAttackVoices.Length)], m_volume, false);
 				m_wasACircleRound = true;
 				GoAttackPlayer();
-				m_threshold = 0.5f;
+				m_threshold = m_meleeThreshold;
 			}
 		}
 		else if (m_type == EnemySurviveType.RANGED)
